@@ -28,7 +28,8 @@ public class Scene
         return scene;
     }
 
-    /// <summary>The scene, every field wired as the editor would.</summary>
+    /// <summary>Every field wired as the editor would; player_health updates before player_movement, so
+    /// restart, set by a hit during the move, shows after the frame.</summary>
     Scene()
     {
         events = new GameObject("events");

@@ -20,8 +20,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
     public class Behaviour : Component
@@ -67,8 +65,7 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
     }
 
-    /// <summary>Local values are relative to the parent, so that children follow and turn with it; the
-    /// world values are set on root objects only.</summary>
+    /// <summary>Children follow and turn with the parent; world values are set on root objects only.</summary>
     public class Transform : Component
     {
         public Transform parent;
@@ -155,7 +152,7 @@ namespace UnityEngine
         public bool enabled = true;
         public Vector3 size = new Vector3(1f, 1f, 1f);
 
-        public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
+        public Rigidbody attachedRigidbody => gameObject.GetComponent<Rigidbody>();
 
         internal Vector3 min => transform.position - size * 0.5f;
         internal Vector3 max => transform.position + size * 0.5f;
