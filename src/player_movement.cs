@@ -53,8 +53,7 @@ public class player_movement : MonoBehaviour
         is_grounded = Physics.CheckSphere(ground_check.position, ground_distance, ground_mask);
 
         RaycastHit hit;
-        // The attack ray is cast every frame, even in menus, so a click can destroy an enemy while
-        // paused.
+        // The attack ray is cast every frame, even in menus, but a click attacks only in play.
         can_attack = Physics.Raycast(transform.position, transform.forward, out hit, attack_distance);
 
         if (can_attack == true)
@@ -62,7 +61,7 @@ public class player_movement : MonoBehaviour
             Debug.DrawRay(transform.position, transform.forward * hit.distance, Color.blue);
 
             // An Enemy-tagged object without enemy_health makes this call throw.
-            if (Input.GetMouseButtonDown(0) && hit.collider.gameObject.tag == "Enemy")
+            if (Input.GetMouseButtonDown(0) && hit.collider.gameObject.tag == "Enemy" && events.GetComponent<event_manager>().in_menu == false)
             {
                 Debug.Log(hit.collider.gameObject, hit.collider);
                 hit.collider.gameObject.GetComponent<enemy_health>().attack_enemy();
