@@ -147,9 +147,10 @@ public class player_movement : MonoBehaviour
 
             if (Input.GetKeyDown(KeyCode.F) == true)
             {
-                // Setting the position directly while the controller is enabled may not take
-                // effect; load_save disables the controller first for this reason.
+                // As in load_save, the controller is disabled so its own position can't override this.
+                control.enabled = false;
                 transform.position = new Vector3(0, 10, 0);
+                control.enabled = true;
             }
 
 
