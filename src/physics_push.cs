@@ -31,9 +31,9 @@ public class physics_push : MonoBehaviour
             Vector3 force_dir = hit.gameObject.transform.position - transform.position;
             force_dir.Normalize();
 
-            // An impulse applied at this object's position, so an off-centre hit can also make the
-            // body spin.
-            body.AddForceAtPosition(force_dir * force_magnitude, transform.position, ForceMode.Impulse);
+            // An impulse applied at the contact point, so an off-centre hit can also make the body
+            // spin.
+            body.AddForceAtPosition(force_dir * force_magnitude, hit.point, ForceMode.Impulse);
 
         }
 

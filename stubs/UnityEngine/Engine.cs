@@ -157,6 +157,15 @@ namespace UnityEngine
         internal Vector3 min => transform.position - size * 0.5f;
         internal Vector3 max => transform.position + size * 0.5f;
 
+        public Vector3 ClosestPoint(Vector3 point)
+        {
+            for (int axis = 0; axis < 3; axis++)
+            {
+                point[axis] = Mathf.Clamp(point[axis], min[axis], max[axis]);
+            }
+            return point;
+        }
+
         internal static Collider[] all => PlayerLoop.Active<Collider>().Where(c => c.enabled).ToArray();
     }
 
@@ -190,7 +199,7 @@ namespace UnityEngine
                 if (overlaps)
                 {
                     transform.position += shift;
-                    ControllerColliderHit hit = new ControllerColliderHit { collider = other };
+                    ControllerColliderHit hit = new ControllerColliderHit { collider = other, point = other.ClosestPoint(transform.position) };
                     foreach (MonoBehaviour behaviour in gameObject.components.OfType<MonoBehaviour>().ToList())
                     {
                         PlayerLoop.Send(behaviour, "OnControllerColliderHit", hit);
@@ -203,6 +212,7 @@ namespace UnityEngine
     public class ControllerColliderHit
     {
         public Collider collider;
+        public Vector3 point;
         public GameObject gameObject => collider.gameObject;
     }
 
@@ -226,17 +236,7 @@ namespace UnityEngine
     public static class Physics
     {
         public static bool CheckSphere(Vector3 position, float radius, int layerMask) =>
-            Collider.all.Any(box => (layerMask & (1 << box.gameObject.layer)) != 0 && Distance(box, position) <= radius);
-
-        static float Distance(Collider box, Vector3 point)
-        {
-            Vector3 gap = Vector3.zero;
-            for (int axis = 0; axis < 3; axis++)
-            {
-                gap[axis] = point[axis] - Mathf.Clamp(point[axis], box.min[axis], box.max[axis]);
-            }
-            return gap.magnitude;
-        }
+            Collider.all.Any(box => (layerMask & (1 << box.gameObject.layer)) != 0 && (position - box.ClosestPoint(position)).magnitude <= radius);
 
         /// <summary>The nearest box ahead within maxDistance, passing over any box that holds the origin.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
