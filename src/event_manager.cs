@@ -188,7 +188,7 @@ public class event_manager : MonoBehaviour
             // otherwise the move can be overwritten.
             player.GetComponent<player_movement>().control.enabled = false;
             Vector3 new_position = new Vector3(save_data.saved_position[0], save_data.saved_position[1], save_data.saved_position[2]);
-            player.gameObject.transform.SetPositionAndRotation(new_position,save_data.saved_rotation);
+            player.transform.SetPositionAndRotation(new_position,save_data.saved_rotation);
             player.GetComponent<player_movement>().control.enabled = true;
 
             // set_health also refreshes the on-screen text.

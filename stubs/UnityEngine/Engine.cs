@@ -48,8 +48,6 @@ namespace UnityEngine
             transform = AddComponent<Transform>();
         }
 
-        public GameObject gameObject => this;
-
         public bool activeInHierarchy => activeSelf && PlayerLoop.objects.Contains(this)
             && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
