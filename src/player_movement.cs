@@ -35,7 +35,7 @@ public class player_movement : MonoBehaviour
 
     public string collectable_type;
 
-    public float confusion_time = 0;
+    public float last_collect_time = 0;
 
     public bool can_attack;
 
@@ -165,9 +165,9 @@ public class player_movement : MonoBehaviour
     {
         // A pickup can register more than one hit in the same frame; storing Time.time lets only
         // the first one count.
-        if (col.gameObject.tag == "collectable" && Time.time != confusion_time)
+        if (col.gameObject.tag == "collectable" && Time.time != last_collect_time)
         {
-            confusion_time = Time.time;
+            last_collect_time = Time.time;
 
             Debug.Log(col.gameObject.tag);
             Debug.Log(col.gameObject.GetComponent<collect>().type);
