@@ -9,8 +9,8 @@ public class camera : MonoBehaviour
 
     public float sensitivity;
 
-    private float viewer_x;
-    private float viewer_y;
+    private float mouse_x;
+    private float mouse_y;
 
     private float x_rotation;
 
@@ -35,17 +35,17 @@ public class camera : MonoBehaviour
 
             Cursor.lockState = CursorLockMode.Locked;
 
-            viewer_x = Input.GetAxis("Mouse X") * sensitivity;
-            viewer_y = Input.GetAxis("Mouse Y") * sensitivity;
+            mouse_x = Input.GetAxis("Mouse X") * sensitivity;
+            mouse_y = Input.GetAxis("Mouse Y") * sensitivity;
 
             // Subtracting makes moving the mouse up tilt the view up; clamping to -90..90 keeps
             // the pitch from flipping past straight up or down.
-            x_rotation = x_rotation - viewer_y;
+            x_rotation = x_rotation - mouse_y;
 
             x_rotation = Mathf.Clamp(x_rotation, -90f, 90f);
 
             transform.localRotation = Quaternion.Euler(x_rotation, 0f, 0f);
-            player_transform.Rotate(Vector3.up * viewer_x);
+            player_transform.Rotate(Vector3.up * mouse_x);
         } 
         else
         {
